@@ -17,7 +17,7 @@ namespace AHardGameWithoutZombies.Classes
         protected Sprite sprite;
         protected Vector2 velocity;
         protected bool dangerous;
-        protected Color clr;
+        protected Color color;
         
         public bool Dangerous
         {
@@ -40,22 +40,22 @@ namespace AHardGameWithoutZombies.Classes
         public override void Draw(SpriteBatch spriteBatch)
         {
             if (dangerous)
-                clr = Config.GameNodeDangerousColor;
+                color = Config.GameNodeDangerousColor;
             else
-                clr = Config.GameNodeNotDangerousColor;
+                color = Config.GameNodeNotDangerousColor;
             // Bounds are scaled by the shared zoom, so a zoom of 0.5 set for the menu also shrinks
             // gameplay drawing until it is reset.
             Rectangle bounds = new Rectangle((int)(Bounds.X * Node.Zoom), (int)(Bounds.Y * Node.Zoom), (int)(Bounds.Width * Node.Zoom), (int)(Bounds.Height * Node.Zoom));
-            sprite.Draw(spriteBatch, bounds, SpriteEffects.None, clr);
+            sprite.Draw(spriteBatch, bounds, SpriteEffects.None, color);
         }
         public override void DrawOffset(SpriteBatch spriteBatch, Vector2 offset)
         {
             if (dangerous)
-                clr = Config.GameNodeDangerousColor;
+                color = Config.GameNodeDangerousColor;
             else
-                clr = Config.GameNodeNotDangerousColor;
+                color = Config.GameNodeNotDangerousColor;
             Rectangle bounds = new Rectangle((int)(Bounds.X * Node.Zoom + offset.X), (int)(Bounds.Y * Node.Zoom + offset.Y), (int)(Bounds.Width * Node.Zoom), (int)(Bounds.Height * Node.Zoom));
-            sprite.Draw(spriteBatch, bounds, SpriteEffects.None, clr);
+            sprite.Draw(spriteBatch, bounds, SpriteEffects.None, color);
         }
         public override void Update(GameTime gameTime)
         {
