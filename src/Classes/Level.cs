@@ -110,7 +110,7 @@ namespace AHardGameWithoutZombies.Classes
         public void StartTimer()
         {
             // Starting only from zero keeps repeated calls during play from restarting a running
-            // timer; CreateLevel zeroes it for each attempt.
+            // timer; CreateLevel zeroes and stops it for each attempt.
             if (timer.GetTime() <= 0.0f)
                 timer.Start();
         }
@@ -126,6 +126,7 @@ namespace AHardGameWithoutZombies.Classes
             Key.NumKeys = 0;
             Star.StarCount = 0;
             timer.Zero();
+            timer.Stop();
             int i, j;
             
             #region Tiles

@@ -111,8 +111,6 @@ namespace AHardGameWithoutZombies.Classes
 
         public static void RestartCurrentLevel()
         {
-            // Stopped, so the new attempt's time starts at the first movement again.
-            CurrentLevel.StopTimer();
             CurrentLevel.RestartLevel();
             Character.Born();
         }
