@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using AHardGameWithoutZombies;
 using AHardGameWithoutZombies.Classes;
@@ -32,10 +33,16 @@ namespace Game.Tests
             VirtualGamePad.Attach(true);
         }
 
+        /// <summary>
+        /// Runs frames one update each: the time the test spends between frames is not caught up.
+        /// </summary>
         public void Step(int frames = 1)
         {
             for (int i = 0; i < frames; i++)
+            {
+                Game.ResetElapsedTime();
                 Game.RunOneFrame();
+            }
         }
 
         public void Tap(string button)
@@ -80,6 +87,24 @@ namespace Game.Tests
         }
 
         /// <summary>
+        /// The goal is reached and the stats sequence is skipped with A, step by step.
+        /// </summary>
+        public void FinishLevel()
+        {
+            Character character = LevelManager.Character;
+            foreach (Star star in GameNode.GameObjects.OfType<Star>().ToList())
+            {
+                character.Position = star.Position;
+                Step(2);
+            }
+            character.Position = GameNode.GameObjects.OfType<Goal>().Single().Position;
+            Step(2);
+            Assert.Equal(GameState.statsScreen, Game1.gameState);
+            for (int step = 0; step < 5; step++)
+                Tap("A");
+        }
+
+        /// <summary>
         /// Holds a button for some frames, then releases it for one.
         /// </summary>
         public void Hold(string button, int frames)
@@ -92,13 +117,16 @@ namespace Game.Tests
 
         /// <summary>
         /// The trial (the Guide's default) or the full game. Back in the trial the storage device
-        /// is forgotten, as the trial never selects one.
+        /// is forgotten, as the trial never selects one, and so is any unfinished save.
         /// </summary>
         public static void Trial(bool trial)
         {
             Guide.SimulateTrialMode = trial;
             if (trial)
+            {
                 typeof(Save).GetField("device", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+                typeof(Save).GetField("savingState", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, SavingState.NotSaving);
+            }
         }
 
         public static T Field<T>(Type type, string name, object instance = null)
