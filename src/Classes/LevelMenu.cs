@@ -209,11 +209,10 @@ namespace AHardGameWithoutZombies.Classes
                         spriteBatch.DrawString(GameHud.Font, "Press X to unlock the whole game", offset + new Vector2(0, 464), Color.White);
                     }
                 }
-                // Compared against 30, the full grid size, and 75 stars. The stars label shows
-                // "\90".
+                // Compared against 30, the full grid size, and 90 stars, as the stars label shows.
                 if (LevelManager.CompletedLevels == 30)
                 {
-                    if (LevelManager.NumberStars != 75)
+                    if (LevelManager.NumberStars != 90)
                     {
                         spriteBatch.DrawString(GameHud.Font, "You have completed all levels!", offset + new Vector2(0, 410), Color.White);
                         spriteBatch.DrawString(GameHud.Font, "Now collect all the stars", offset + new Vector2(0, 464), Color.White);
