@@ -62,8 +62,8 @@ namespace AHardGameWithoutZombies.Classes
             // measured size as the origin.
             if (Game1.characterState == CharacterState.dead)
             {
-                Vector2 fontOrigin = fontSmall.MeasureString("Press Start or Back to restart") / 2;
-                spriteBatch.DrawString(fontSmall, "Press Start or Back to restart", new Vector2(Config.ScreenWidth / 2, Config.ScreenHeight / 2), Color.Red, 0, fontOrigin, 1.0f, SpriteEffects.None, 0);
+                Vector2 fontOrigin = fontSmall.MeasureString("Press A or Back to restart") / 2;
+                spriteBatch.DrawString(fontSmall, "Press A or Back to restart", new Vector2(Config.ScreenWidth / 2, Config.ScreenHeight / 2), Color.Red, 0, fontOrigin, 1.0f, SpriteEffects.None, 0);
             }
         }
 
