@@ -67,7 +67,7 @@ namespace AHardGameWithoutZombies
             mainMenu.AddItem(Config.MenuExitSpriteSheet, () => gameState = Guide.IsTrialMode ? GameState.exit : GameState.end);
             MenuSystem.AddMenu(mainMenu);
 
-            MenuSystem.AddMenu(new LevelMenu(Config.ButtonSpriteSheet, new Vector2(145, 150) + outside, new Vector2(145, 150), 66));
+            MenuSystem.AddMenu(new LevelMenu(Config.ButtonSpriteSheet, new Vector2(145, 150) + outside, new Vector2(145, 150), 70));
             MenuSystem.AddMenu(new PictureMenu(Config.pictureMenuControllerSpriteSheet, new Vector2(240, 135) + outside, new Vector2(240, 135), 0));
             MenuSystem.AddMenu(new PictureMenu(Config.pictureMenuCreditsSpriteSheet, new Vector2(240, 135) + outside, new Vector2(240, 135), 0));
             MenuSystem.AddMenu(new PictureMenu(Config.pictureBuyGameSpriteSheet, outside, Vector2.Zero, 0));
