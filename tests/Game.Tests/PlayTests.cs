@@ -151,6 +151,20 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void GameMessageShowsWhileTouchedAndFadesAfter()
+        {
+            Character character = game.Play(2);
+            GameMessage message = GameNode.GameObjects.OfType<GameMessage>().Single();
+            character.Position = message.Position;
+            game.Step(12);
+            Assert.Equal(1f, GameFixture.Field<float>(typeof(GameMessage), "scale", message));
+
+            character.Position = new Vector2(1000, 660);
+            game.Step(12);
+            Assert.Equal(0f, GameFixture.Field<float>(typeof(GameMessage), "scale", message));
+        }
+
+        [Fact]
         public void KeyOpensItsBlock()
         {
             Character character = game.Play(5);
