@@ -68,7 +68,7 @@ namespace Game.Tests
         [Fact]
         public void StatsSequenceRecordsTheLevelAndStartsTheNextOne()
         {
-            Guide(false);
+            GameFixture.Trial(false);
             try
             {
                 ResetScores();
@@ -99,7 +99,7 @@ namespace Game.Tests
             }
             finally
             {
-                Guide(true);
+                GameFixture.Trial(true);
             }
         }
 
@@ -134,11 +134,12 @@ namespace Game.Tests
         [Fact]
         public void FullGameGoesOnToTheNextLevelOnlyWhenItIsUnlocked()
         {
-            Guide(false);
+            GameFixture.Trial(false);
             try
             {
-                ResetScores();
                 game.OpenMainMenu();
+                game.Step(6);
+                ResetScores();
                 game.Tap("A");
                 game.Play(0);
                 game.FinishLevel();
@@ -152,7 +153,7 @@ namespace Game.Tests
             }
             finally
             {
-                Guide(true);
+                GameFixture.Trial(true);
             }
         }
 
@@ -219,11 +220,6 @@ namespace Game.Tests
             game.Tap("A");
             Assert.Equal(GameState.menu, Game1.gameState);
             Assert.Equal(1, GameFixture.ActiveMenu);
-        }
-
-        static void Guide(bool trial)
-        {
-            GameFixture.Trial(trial);
         }
     }
 }
