@@ -432,9 +432,9 @@ namespace AHardGameWithoutZombies.Classes
                         b.height = int.Parse(lineParts[4]);
                         b.dangerous = bool.Parse(lineParts[5]);
                         b.position2 = new Vector2(int.Parse(lineParts[6]), int.Parse(lineParts[7]));
-                        b.speed = float.Parse((lineParts[8]));
+                        b.speed = float.Parse(lineParts[8].Replace(',', '.'), CultureInfo.InvariantCulture);
                         // Commas are turned into dots and parsed invariantly, so "1,5" and "1.5"
-                        // both mean one and a half seconds whatever the locale.
+                        // both mean one and a half whatever the locale.
                         b.time = float.Parse(lineParts[9].Replace(',', '.'), CultureInfo.InvariantCulture);
                         break;
                     case "MoveSolid":

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using AHardGameWithoutZombies;
 using AHardGameWithoutZombies.Classes;
@@ -216,17 +217,31 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ArrowsFlyAndLeaveOnceOffTheScreen()
+        public void ArrowsFlyAtTheLevelsSpeedInAnyCultureAndLeaveOnceOffTheScreen()
         {
-            game.Play(8);
-            game.Step(2);
-            Arrow arrow = GameNode.GameObjects.OfType<Arrow>().First();
-            float x = arrow.Position.X;
-            game.Step(10);
-            Assert.Equal(x - 40, arrow.Position.X, 0);
-            game.Step(320);
-            Assert.DoesNotContain(arrow, GameNode.GameObjects);
-            Assert.DoesNotContain(arrow, Node.Nodes);
+            // Level 9's arrows fly 4.5 pixels a frame, read the same where a comma is the decimal sign.
+            Level level = LevelManager.Levels[8];
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                LevelManager.Levels[8] = new Level("Content/Levels/Level9.txt", 8, 8, 0);
+                CultureInfo.CurrentCulture = culture;
+                game.Play(8);
+                game.Step(2);
+                Arrow arrow = GameNode.GameObjects.OfType<Arrow>().First();
+                float x = arrow.Position.X;
+                game.Step(10);
+                Assert.Equal(x - 45, arrow.Position.X, 0);
+                game.Step(320);
+                Assert.DoesNotContain(arrow, GameNode.GameObjects);
+                Assert.DoesNotContain(arrow, Node.Nodes);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+                LevelManager.Levels[8] = level;
+            }
         }
 
         [Fact]
