@@ -304,7 +304,7 @@ namespace AHardGameWithoutZombies.Classes
                     spriteBatch.DrawString(GameHud.Font, levels.ToString() + " more levels to unlock", new Vector2(offset.X, offset.Y), Color.White);
                     adder = 60;
                 }
-                if (starsToUnlock > 0)
+                if (starsToUnlock - LevelManager.NumberStars > 0)
                     spriteBatch.DrawString(GameHud.Font, (starsToUnlock - LevelManager.NumberStars).ToString() + " more stars to unlock", new Vector2(offset.X, offset.Y + adder), Color.White);
             }
             else
