@@ -18,7 +18,7 @@ namespace AHardGameWithoutZombies.Classes
             : base(spriteSheet, position,spriteSheet.TileWidth, spriteSheet.TileHeight,false)
         {
             GameObjects.Add(this);
-            this.solid = new SolidBlock(Config.ButtonSpriteSheet, position2, width, height);
+            this.solid = new SolidBlock(solid, position2, width, height);
             sound = SoundEngine.GetCue(Config.KeySound);
             NumKeys++;
         }
