@@ -98,8 +98,7 @@ namespace AHardGameWithoutZombies.Classes
             rotation = (float)random.NextDouble() * (2 * (float)Math.PI);
             this.rotationSpeed = (float)random.NextDouble() * rotationSpeed;
 
-            // The maxAlpha argument is not used; peak alpha is always 150.
-            this.maxAlpha = 150f;
+            this.maxAlpha = maxAlpha;
 
             fadeInInterval = fadeInMin + (float)random.NextDouble() * (fadeInMax - fadeInMin);
             fadeOutInterval = fadeOutMin + (float)random.NextDouble() * (fadeOutMax - fadeOutMin);
