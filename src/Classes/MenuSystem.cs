@@ -57,7 +57,7 @@ namespace AHardGameWithoutZombies.Classes
 
         public static void UpdateLevelPictures()
         {
-            if (menus.Count != 0)
+            if (menus.Count > 1)
                 if (menus[1] as LevelMenu != null)
                 {
                     LevelMenu lm = menus[1] as LevelMenu;
