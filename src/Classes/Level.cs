@@ -478,8 +478,8 @@ namespace AHardGameWithoutZombies.Classes
                         b.position = new Vector2(int.Parse(lineParts[1]), int.Parse(lineParts[2]));
                         b.width = int.Parse(lineParts[3]);
                         b.height = int.Parse(lineParts[4]);
-                        // These coordinates use the current culture, unlike the time fields above.
-                        b.position2 = new Vector2(float.Parse(lineParts[6]), float.Parse((lineParts[7])));
+                        // These coordinates are parsed invariantly, as the time fields above.
+                        b.position2 = new Vector2(float.Parse(lineParts[6].Replace(',', '.'), CultureInfo.InvariantCulture), float.Parse(lineParts[7].Replace(',', '.'), CultureInfo.InvariantCulture));
                         break;
                     case "Star":
                         b.type = "Star";
