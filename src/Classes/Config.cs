@@ -24,7 +24,7 @@ namespace AHardGameWithoutZombies.Classes
 
         //Soundcues för spelet
         public static string PlayingMusic = "destination";
-        public static string MenuSwutchSound = "switch";
+        public static string MenuSwitchSound = "switch";
         public static string MenuBackSound = "back";
         public static string MenuClickSound = "click";
         public static string MenuDeadSound = "dead";
@@ -76,7 +76,7 @@ namespace AHardGameWithoutZombies.Classes
         public static SpriteSheet MenuExitSpriteSheet = new SpriteSheet("Textures\\ExitMenu", 1, 1, 1.0, 1);
         public static SpriteSheet MenuControllerSpriteSheet = new SpriteSheet("Textures\\ControllerMenu", 1, 1, 1.0, 1);
         public static SpriteSheet MenuResumeSpriteSheet = new SpriteSheet("Textures\\MenuResume", 1, 1, 1.0, 1);
-        public static SpriteSheet MenuLevelMenurSpriteSheet = new SpriteSheet("Textures\\LevelMenu", 1, 1, 1.0, 1);
+        public static SpriteSheet MenuLevelMenuSpriteSheet = new SpriteSheet("Textures\\LevelMenu", 1, 1, 1.0, 1);
         public static SpriteSheet MenuBuyGameSpriteSheet = new SpriteSheet("Textures\\BuyGame", 1, 1, 1.0, 1);
         public static SpriteSheet MenuCreditsSpriteSheet = new SpriteSheet("Textures\\Credits", 1, 1, 1.0, 1);
 
@@ -111,7 +111,7 @@ namespace AHardGameWithoutZombies.Classes
         public static int LevelTileWidth = 40;
         public static int LevelTileHeight = 23;
         /// <summary>
-        /// Level text tokens, split on LevelSeparetor: 0 empty, 1 solid tile, 2 to 5 spikes in four
+        /// Level text tokens, split on LevelSeparator: 0 empty, 1 solid tile, 2 to 5 spikes in four
         /// orientations matching the R, D and L sheets.
         /// </summary>
         public static string LevelTileMarker = "1";
@@ -119,7 +119,7 @@ namespace AHardGameWithoutZombies.Classes
         public static string LevelTileSpikeMarkerR = "3";
         public static string LevelTileSpikeMarkerD = "4";
         public static string LevelTileSpikeMarkerL = "5";
-        public static char LevelSeparetor = ' ';
+        public static char LevelSeparator = ' ';
         public static string LevelEmptyMarker = "0";
 
         //Spritesheets för banorna
@@ -146,9 +146,9 @@ namespace AHardGameWithoutZombies.Classes
         public static float TileDoneTime = 1.0f;
 
         //Storlek och spritesheets för olika spelobjekt
-        public static SpriteSheet ChainsawSpirteSheet = new SpriteSheet("Textures\\Chainsaw", 1, 1, 1.0, 1);
+        public static SpriteSheet ChainsawSpriteSheet = new SpriteSheet("Textures\\Chainsaw", 1, 1, 1.0, 1);
         public static float ChainsawWidth = 32;
-        public static float ChainwasHeight = 32;
+        public static float ChainsawHeight = 32;
         public static SpriteSheet StarSpriteSheet = new SpriteSheet("Textures\\Star", 1, 1, 1.0, 1);
         public static SpriteSheet StarParticleSpriteSheet = new SpriteSheet("Textures\\Particle", 1, 1, 1.0, 1);
 

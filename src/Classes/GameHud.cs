@@ -35,7 +35,7 @@ namespace AHardGameWithoutZombies.Classes
             // the level menu item second.
             pauseMenu = new MainMenu(Config.ButtonSpriteSheet, new Vector2(Config.ScreenWidth / 2, Config.ScreenHeight / 2), Vector2.Zero, 32);
             pauseMenu.AddItem(Config.MenuResumeSpriteSheet, resume);
-            pauseMenu.AddItem(Config.MenuLevelMenurSpriteSheet, exitToMenu);
+            pauseMenu.AddItem(Config.MenuLevelMenuSpriteSheet, exitToMenu);
         }
 
         public static void GameHudLoad(ContentManager content)

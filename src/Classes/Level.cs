@@ -173,10 +173,10 @@ namespace AHardGameWithoutZombies.Classes
                 switch (b.type)
                 {
                     case "Chainsaw":
-                        Chainsaw chainsaw = new Chainsaw(Config.ChainsawSpirteSheet, b.position, b.width, b.height, b.dangerous);
+                        Chainsaw chainsaw = new Chainsaw(Config.ChainsawSpriteSheet, b.position, b.width, b.height, b.dangerous);
                         break;
                     case "ChainsawMove":
-                        ChainsawMove chainsawMove = new ChainsawMove(Config.ChainsawSpirteSheet, b.position, b.position2, b.width, b.height, b.dangerous, b.speed);
+                        ChainsawMove chainsawMove = new ChainsawMove(Config.ChainsawSpriteSheet, b.position, b.position2, b.width, b.height, b.dangerous, b.speed);
                         break;
                     case "Character":
                         // Only the last Character line in the file sets the level's character;
@@ -187,7 +187,7 @@ namespace AHardGameWithoutZombies.Classes
                         
                         break;
                     case "ArrowEmitter":
-                        ArrowEmitter arrowEmitter = new ArrowEmitter(Config.ButtonSpriteSheet, Config.ChainsawSpirteSheet, b.position, b.position2, b.width, b.height, b.dangerous, b.time, b.speed);
+                        ArrowEmitter arrowEmitter = new ArrowEmitter(Config.ButtonSpriteSheet, Config.ChainsawSpriteSheet, b.position, b.position2, b.width, b.height, b.dangerous, b.time, b.speed);
                         break;
                     case "Goal":
                         Goal goal = new Goal(Config.GoalSpriteSheet, b.position, b.width, b.height);
@@ -352,7 +352,7 @@ namespace AHardGameWithoutZombies.Classes
             {
                 // The file must begin with exactly LevelTileHeight rows, each with at least
                 // LevelTileWidth fields; shorter input throws while parsing.
-                String[] lineParts = this.reader.ReadLine().Split(Config.LevelSeparetor);
+                String[] lineParts = this.reader.ReadLine().Split(Config.LevelSeparator);
                 for (int j = 0; j < Config.LevelTileWidth; j++)
                 {
                     // Values outside 0 to 5 leave the cell at its default of 0.
@@ -389,7 +389,7 @@ namespace AHardGameWithoutZombies.Classes
             blueprints.Clear();
             for (int i = 0; i < numberGameItems; i++)
             {
-                String[] lineParts = this.reader.ReadLine().Split(Config.LevelSeparetor);
+                String[] lineParts = this.reader.ReadLine().Split(Config.LevelSeparator);
                 Blueprint b = new Blueprint();
                 switch (lineParts[0])
                 {

@@ -68,7 +68,7 @@ namespace AHardGameWithoutZombies.Classes
                 {
                     LevelManager.DestroyLevel(oldLevel);
                     LevelManager.CreateLevel(newLevel);
-                    cue = SoundEngine.GetCue(Config.MenuSwutchSound);
+                    cue = SoundEngine.GetCue(Config.MenuSwitchSound);
                     cue.Play();
                 }
                 marker.Change(CurrentItem.Position + new Vector2(0, -1), CurrentItem.Width + 1);
@@ -91,7 +91,7 @@ namespace AHardGameWithoutZombies.Classes
                 {
                     LevelManager.DestroyLevel(oldLevel);
                     LevelManager.CreateLevel(newLevel);
-                    cue = SoundEngine.GetCue(Config.MenuSwutchSound);
+                    cue = SoundEngine.GetCue(Config.MenuSwitchSound);
                     cue.Play();
                 }
                 marker.Change(CurrentItem.Position + new Vector2(0, -1), CurrentItem.Width + 1);

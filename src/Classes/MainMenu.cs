@@ -102,7 +102,7 @@ namespace AHardGameWithoutZombies.Classes
                         currentRow = items.Count - 1;
                     else
                     {
-                        cue = SoundEngine.GetCue(Config.MenuSwutchSound);
+                        cue = SoundEngine.GetCue(Config.MenuSwitchSound);
                         cue.Play();
                     }
                 if (marker != null) marker.Change(CurrentItem.Position, CurrentItem.Width);
