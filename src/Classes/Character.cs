@@ -44,7 +44,7 @@ namespace AHardGameWithoutZombies.Classes
         private float jumpTime;
         private float maxJumpTime;
 
-        private bool buttonRealesed;
+        private bool buttonReleased;
 
         private float rotationTime;
         private float rotationMaxTime;
@@ -68,7 +68,7 @@ namespace AHardGameWithoutZombies.Classes
         private ParticleEmitter emitterBlod;
         private ParticleEmitter jumpLand;
 
-        public static int NumberDeahts
+        public static int NumberDeaths
         {
             get { return Character.numberDeaths; }
             set { Character.numberDeaths = value; }
@@ -192,7 +192,7 @@ namespace AHardGameWithoutZombies.Classes
                         // After the growth ends, waits stopTime (0.4 s) and then loads the next
                         // level.
                         if (this.stopTime < 0)
-                            LevelManager.GotoNexLevel();
+                            LevelManager.GotoNextLevel();
                     }
                 }
 

@@ -157,7 +157,7 @@ namespace AHardGameWithoutZombies.Classes
                     Game1.gameState = GameState.playing;
                     reset();
                     LevelManager.LevelComplete();
-                    LevelManager.GotoNexLevel();
+                    LevelManager.GotoNextLevel();
                     break;
             }
         }

@@ -138,7 +138,7 @@ namespace AHardGameWithoutZombies.Classes
         /// Plays the next level if there is one that may be played, else goes back to the level
         /// menu.
         /// </summary>
-        public static void GotoNexLevel()
+        public static void GotoNextLevel()
         {
             int next = currentLevel + 1;
             DestroyLevel();

@@ -198,7 +198,7 @@ namespace AHardGameWithoutZombies.Classes
                     else
                         LevelManager.DrawMenuLevel(spriteBatch, selectedLevel, new Vector2(offset.X + 350, offset.Y));
 
-                spriteBatch.DrawString(GameHud.Font, "Deaths: " + Character.NumberDeahts, offset + new Vector2(0, -54), Color.White);
+                spriteBatch.DrawString(GameHud.Font, "Deaths: " + Character.NumberDeaths, offset + new Vector2(0, -54), Color.White);
                 spriteBatch.DrawString(GameHud.Font, "Stars: " + LevelManager.NumberStars.ToString() + @"\90", offset + new Vector2(500, -54), Color.White);
 
                 if (Guide.IsTrialMode)

@@ -108,7 +108,7 @@ namespace AHardGameWithoutZombies.Classes
         {
             using (StreamWriter writer = new StreamWriter(container.OpenFile(FileName, FileMode.Create)))
             {
-                writer.WriteLine(Character.NumberDeahts);
+                writer.WriteLine(Character.NumberDeaths);
                 foreach (Level level in LevelManager.Levels)
                     level.SaveScore(writer);
             }
@@ -120,7 +120,7 @@ namespace AHardGameWithoutZombies.Classes
         /// </summary>
         static void ReadScores(StreamReader reader)
         {
-            Character.NumberDeahts = reader == null ? 0 : int.Parse(reader.ReadLine());
+            Character.NumberDeaths = reader == null ? 0 : int.Parse(reader.ReadLine());
             foreach (Level level in LevelManager.Levels)
             {
                 string line = reader == null ? null : reader.ReadLine();

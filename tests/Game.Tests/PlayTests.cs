@@ -207,13 +207,13 @@ namespace Game.Tests
                     target = GameNode.GameObjects.OfType<Arrow>().First().Position + new Vector2(-20, 0);
                     break;
             }
-            int deaths = Character.NumberDeahts;
+            int deaths = Character.NumberDeaths;
 
             character.Position = target;
             game.Step(10);
 
             Assert.Equal(CharacterState.dead, Game1.characterState);
-            Assert.Equal(deaths + 1, Character.NumberDeahts);
+            Assert.Equal(deaths + 1, Character.NumberDeaths);
         }
 
         [Fact]

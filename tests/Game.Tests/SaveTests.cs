@@ -53,7 +53,7 @@ namespace Game.Tests
                 GameFixture.Trial(true);
             }
 
-            Assert.Equal(7, Character.NumberDeahts);
+            Assert.Equal(7, Character.NumberDeaths);
             Assert.Equal(12.5f, BestTime(0));
             Assert.Equal(20.25f, BestTime(1));
             Assert.Equal(3, LevelManager.Levels[0].BestStar);
@@ -75,7 +75,7 @@ namespace Game.Tests
             {
                 game.OpenMainMenu();
                 game.Step(6);
-                Assert.Equal(0, Character.NumberDeahts);
+                Assert.Equal(0, Character.NumberDeaths);
                 game.Tap("A");
                 game.Play(0).Kill();
                 game.Tap("A");
@@ -93,10 +93,10 @@ namespace Game.Tests
                 Assert.Equal("0 999999 0", lines[2]);
 
                 LevelManager.Levels[0].SetScores(0, 999999, 0);
-                Character.NumberDeahts = 0;
+                Character.NumberDeaths = 0;
                 Save.Load();
                 game.Step(4);
-                Assert.Equal(1, Character.NumberDeahts);
+                Assert.Equal(1, Character.NumberDeaths);
                 Assert.True(LevelManager.Levels[0].Completed);
                 Assert.True(LevelManager.IsLevelUnlocked(1));
                 Assert.Same(Config.LevelSpriteSheet3, LevelManager.GetLevelPicture(0));
@@ -113,7 +113,7 @@ namespace Game.Tests
             if (File.Exists(saveFile))
                 File.Delete(saveFile);
             LevelManager.Levels[0].SetScores(1, 3, 2);
-            Character.NumberDeahts = 4;
+            Character.NumberDeaths = 4;
             GameFixture.Trial(false);
             try
             {
@@ -128,7 +128,7 @@ namespace Game.Tests
             Assert.False(LevelManager.Levels[0].Completed);
             Assert.Equal(0, LevelManager.Levels[0].BestStar);
             Assert.Equal(999999f, BestTime(0));
-            Assert.Equal(0, Character.NumberDeahts);
+            Assert.Equal(0, Character.NumberDeaths);
         }
 
         [Fact]
