@@ -11,9 +11,9 @@ namespace AHardGameWithoutZombies.Classes
         /// <summary>
         /// The constructor adds the saw to GameObjects, so the local variable is not needed.
         /// </summary>
-        public static void CreateChainsaw(SpriteSheet spriteSheet, Vector2 position, float widht, float height, bool dangerous)
+        public static void CreateChainsaw(SpriteSheet spriteSheet, Vector2 position, float width, float height, bool dangerous)
         {
-            Chainsaw c = new Chainsaw(spriteSheet, position, widht, height, dangerous);
+            Chainsaw c = new Chainsaw(spriteSheet, position, width, height, dangerous);
         }
 
         public Chainsaw(SpriteSheet spriteSheet, Vector2 position, float width, float height, bool dangerous)

@@ -12,8 +12,8 @@ namespace AHardGameWithoutZombies.Classes
         private float rotation;
 
         public ChainsawMove(SpriteSheet spriteSheet, Vector2 position1, Vector2 position2,
-                           float width, float hegiht, bool dangerous, float speed)
-            : base(spriteSheet, position1, position2, width, hegiht, dangerous, speed)
+                           float width, float height, bool dangerous, float speed)
+            : base(spriteSheet, position1, position2, width, height, dangerous, speed)
         {
             GameObjects.Add(this);
         }

@@ -18,11 +18,11 @@ namespace AHardGameWithoutZombies.Classes
         bool activated;
         float[] cornerMarkers;
 
-        public static void CreateFallSolid(SpriteSheet spriteSheet, Vector2 position, float widht, float height, bool dangerous)
+        public static void CreateFallSolid(SpriteSheet spriteSheet, Vector2 position, float width, float height, bool dangerous)
         {
             // Every platform gets a one second delay and is never dangerous; the dangerous
             // argument is not used.
-            FallSolid s = new FallSolid(spriteSheet, position, widht, height, 1.0f);
+            FallSolid s = new FallSolid(spriteSheet, position, width, height, 1.0f);
         }
 
         public FallSolid(SpriteSheet spriteSheet, Vector2 position, float width, float height, float time)

@@ -41,7 +41,7 @@ namespace AHardGameWithoutZombies.Classes
         int bestStar;
         String path;
         // Levels that needs to be completed to unlock this level
-        int levelsRequiered;
+        int levelsRequired;
         // Number of stars to unlock this level
         int starsToUnlock;
         int numberGameItems;
@@ -58,7 +58,7 @@ namespace AHardGameWithoutZombies.Classes
             {
                 // Unlocking needs both the completed-level count and the total star count to reach
                 // this level's thresholds.
-                return LevelManager.CompletedLevels >= levelsRequiered && LevelManager.NumberStars >= (int)starsToUnlock;
+                return LevelManager.CompletedLevels >= levelsRequired && LevelManager.NumberStars >= (int)starsToUnlock;
             }
         }
         public int StarsToUnlock
@@ -91,11 +91,11 @@ namespace AHardGameWithoutZombies.Classes
             set { character = value; }
         }
 
-        public Level(String path, int index, int levelsRequiered, int starsRequiered)
+        public Level(String path, int index, int levelsRequired, int starsRequired)
         {
             this.index = index;
-            this.levelsRequiered = levelsRequiered;
-            this.starsToUnlock = starsRequiered;
+            this.levelsRequired = levelsRequired;
+            this.starsToUnlock = starsRequired;
             this.path = path;
             Stream stream = TitleContainer.OpenStream(path);
             this.reader = new StreamReader(stream);
@@ -297,7 +297,7 @@ namespace AHardGameWithoutZombies.Classes
             {
                 // The count can be zero or negative once requirements are met; then only the star
                 // line is drawn, moved up by dropping the 60-pixel offset.
-                int levels = levelsRequiered - LevelManager.CompletedLevels;
+                int levels = levelsRequired - LevelManager.CompletedLevels;
                 int adder = 0;
                 if (levels > 0)
                 {

@@ -150,7 +150,7 @@ namespace AHardGameWithoutZombies.Classes
         public override void Draw(SpriteBatch spriteBatch, int alpha)
         {
             // Nothing is drawn until the menu has been activated.
-            if (activaded)
+            if (activated)
             {
                 marker.Draw(spriteBatch, offset, alpha);
                 for (int row = 0; row < levelItems.GetLength(0); ++row)

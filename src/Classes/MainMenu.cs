@@ -18,7 +18,7 @@ namespace AHardGameWithoutZombies.Classes
         protected Vector2       positionInside;
         protected Vector2       positionOutside;
         protected Vector2       offset;
-        protected bool          activaded;
+        protected bool          activated;
         protected int           currentRow;
         protected int           currentColumn;
         protected float         f;
@@ -34,7 +34,7 @@ namespace AHardGameWithoutZombies.Classes
 
         public bool Activated
         {
-            set { activaded = value; }
+            set { activated = value; }
         }
 
         public MainMenu(SpriteSheet spriteSheet, Vector2 position, Vector2 positionOutside, float height)
@@ -43,7 +43,7 @@ namespace AHardGameWithoutZombies.Classes
             this.position   = Vector2.Zero;
             this.positionInside     = position;
             this.positionOutside    = positionOutside;
-            activaded       = false;
+            activated       = false;
             // g is the slide duration in seconds and f is the time remaining in the current slide.
             g               = 1.5f; f = 0.0f;
             offset = positionInside;

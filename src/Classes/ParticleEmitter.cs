@@ -70,7 +70,7 @@ namespace AHardGameWithoutZombies.Classes
         /// matters: callers such as SolidBlock pass long lists of bare numbers, so inserting a
         /// parameter shifts the meaning of every later value.
         /// </summary>
-        public ParticleEmitter(SpriteSheet spriteSheet, Vector2 positionTopLeft, Vector2 positionbottomRigth,
+        public ParticleEmitter(SpriteSheet spriteSheet, Vector2 positionTopLeft, Vector2 positionBottomRight,
                                Vector2 directionVertMin, Vector2 directionVertMax, Vector2 directionUpMin, 
                                Vector2 directionUpMax, float speedMin, float speedMax, float minLife, float maxLife,
                                float minScale, float maxScale, float scaleAmount, float rotationSpeed, float maxAlpha, 
@@ -79,7 +79,7 @@ namespace AHardGameWithoutZombies.Classes
                                Color colorOne, Color colorTwo)
         {
             this.positionTopLeft = positionTopLeft;
-            this.positionBottomRight = positionbottomRigth;
+            this.positionBottomRight = positionBottomRight;
             this.spriteSheet = spriteSheet;
             this.directionVertMin = directionVertMin;
             this.directionVertMax = directionVertMax;

@@ -18,9 +18,9 @@ namespace AHardGameWithoutZombies.Classes
         /// The result is discarded because the constructor registers the block in GameObjects. The
         /// dangerous argument is not passed on.
         /// </summary>
-        public static void CreateSolidBlock(SpriteSheet spriteSheet, Vector2 position, float widht, float height, bool dangerous)
+        public static void CreateSolidBlock(SpriteSheet spriteSheet, Vector2 position, float width, float height, bool dangerous)
         {            
-            SolidBlock Block = new SolidBlock(spriteSheet, position, widht, height);
+            SolidBlock Block = new SolidBlock(spriteSheet, position, width, height);
         }
 
         public bool SaveActivated

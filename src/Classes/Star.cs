@@ -13,9 +13,9 @@ namespace AHardGameWithoutZombies.Classes
         ParticleEmitter emitter;
         Cue sound;
         
-        public static void CreateStar(SpriteSheet spriteSheet, Vector2 position, float widht, float height, bool dangerous)
+        public static void CreateStar(SpriteSheet spriteSheet, Vector2 position, float width, float height, bool dangerous)
         {
-            Star star = new Star(spriteSheet, position, widht, height);
+            Star star = new Star(spriteSheet, position, width, height);
         }
 
         public Star(SpriteSheet spriteSheet, Vector2 position, float width, float height)

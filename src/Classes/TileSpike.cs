@@ -5,7 +5,7 @@ namespace AHardGameWithoutZombies.Classes
 {
     class TileSpike : Tile
     {
-        public TileSpike(SpriteSheet spriteSheet, Vector2 position, float widht, float height) : base(spriteSheet, position, widht, height)
+        public TileSpike(SpriteSheet spriteSheet, Vector2 position, float width, float height) : base(spriteSheet, position, width, height)
         {
             this.color = Color.Red;
         }
