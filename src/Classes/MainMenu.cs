@@ -21,8 +21,8 @@ namespace AHardGameWithoutZombies.Classes
         protected bool          activated;
         protected int           currentRow;
         protected int           currentColumn;
-        protected float         f;
-        protected float         g;
+        protected float         slideTime;
+        protected float         slideDuration;
 
         private List<MainMenuItem> items = new List<MainMenuItem>();
         private MainMenuItem CurrentItem
@@ -44,8 +44,8 @@ namespace AHardGameWithoutZombies.Classes
             this.positionInside     = position;
             this.positionOutside    = positionOutside;
             activated       = false;
-            // g is the slide duration in seconds and f is the time remaining in the current slide.
-            g               = 1.5f; f = 0.0f;
+            // slideDuration is in seconds and slideTime is the time remaining in the current slide.
+            slideDuration   = 1.5f; slideTime = 0.0f;
             offset = positionInside;
             // Passes a zero GameTime so the marker gets placed without any time advancing.
             marker.Update(new GameTime());
@@ -61,13 +61,13 @@ namespace AHardGameWithoutZombies.Classes
 
         public virtual void Update(GameTime gameTime)
         {
-            f -= (float)gameTime.ElapsedGameTime.TotalSeconds;
-            if (f <= 0) f      = 0.0f;
+            slideTime -= (float)gameTime.ElapsedGameTime.TotalSeconds;
+            if (slideTime <= 0) slideTime = 0.0f;
             else
             {
-                // f counts down from g, so the factor f/g falls from 1 to 0 and the menu ends at
-                // positionInside. That is why ChangePosition swaps the two positions first.
-                offset = Vector2.SmoothStep(positionInside, positionOutside, (float)f / g);
+                // slideTime counts down from slideDuration, so their ratio falls from 1 to 0 and the
+                // menu ends at positionInside. That is why ChangePosition swaps the two positions first.
+                offset = Vector2.SmoothStep(positionInside, positionOutside, slideTime / slideDuration);
             }
             marker.Update(gameTime);
         }
@@ -77,9 +77,9 @@ namespace AHardGameWithoutZombies.Classes
             Vector2 temp = positionInside;
             positionInside = positionOutside;
             positionOutside = temp;
-            // Restarting the countdown at g begins a fresh slide toward the newly swapped inside
-            // position.
-            f = g;
+            // Restarting the countdown at slideDuration begins a fresh slide toward the newly swapped
+            // inside position.
+            slideTime = slideDuration;
         }
 
         public void ResetMenu()
