@@ -33,8 +33,8 @@ namespace AHardGameWithoutZombies.Classes
             cornerMarkers = new float[4];
             for (int i = 0; i < cornerMarkers.Length; i++)
             {
-                Vector2 CornerDirection = Vector2.Normalize(cornerVectors[i] - Position);
-                cornerMarkers[i] = (float)Math.Atan2(CornerDirection.Y, CornerDirection.X) + MathHelper.Pi;
+                Vector2 cornerDirection = Vector2.Normalize(cornerVectors[i] - Position);
+                cornerMarkers[i] = (float)Math.Atan2(cornerDirection.Y, cornerDirection.X) + MathHelper.Pi;
 
             }
 
@@ -69,17 +69,17 @@ namespace AHardGameWithoutZombies.Classes
 
                 // Kolla hur vinkeln mellan objektet och karaktären
 
-                float CornerMarker = (float)Math.Atan2(circleDifference.Y, circleDifference.X) + MathHelper.Pi;
+                float characterAngle = (float)Math.Atan2(circleDifference.Y, circleDifference.X) + MathHelper.Pi;
                 //Kolla åt vilket håll karaktären ska flytta på sig ifrån kollitionspunkten
 
                 //Ifall vinkeln är någonstans i|v|h|n
-                if (CornerMarker >= cornerMarkers[0] && CornerMarker <= cornerMarkers[1])
+                if (characterAngle >= cornerMarkers[0] && characterAngle <= cornerMarkers[1])
                 {
                     character.Velocity = new Vector2(character.Velocity.X, 0);
                     character.Position = new Vector2(character.Position.X, Position.Y + Height / 2 + character.Height / 2);
                 }
                 //for åt vänster
-                else if (CornerMarker > cornerMarkers[1] && CornerMarker < cornerMarkers[2])
+                else if (characterAngle > cornerMarkers[1] && characterAngle < cornerMarkers[2])
                 {
                     character.Velocity = new Vector2(0, character.Velocity.Y);
                     // The one pixel overlap keeps contact so the collision repeats each frame.
@@ -88,7 +88,7 @@ namespace AHardGameWithoutZombies.Classes
                 
                 }
                 //up
-                else if (CornerMarker >= cornerMarkers[2] && CornerMarker < cornerMarkers[3])
+                else if (characterAngle >= cornerMarkers[2] && characterAngle < cornerMarkers[3])
                 {
                     character.Velocity = new Vector2(character.Velocity.X, 0);
                     // Standing on top: one pixel overlap keeps contact, the block's motion is
