@@ -63,10 +63,9 @@ namespace AHardGameWithoutZombies
         }
         public void Draw(SpriteBatch spriteBatch, Rectangle bounds, float rotation, float alpha, SpriteEffects effect, Color color)
         {
-            Color temp = color;
             // alpha is on a 0 to 255 scale. 255 keeps the colour and 127.5 scales every channel to
             // half.
-            temp = Color.Lerp(Color.Transparent, color, alpha / 255.0f);
+            Color temp = Color.Lerp(Color.Transparent, color, alpha / 255.0f);
             // Unlike the other overloads, this one rotates about Origin, the frame centre.
             spriteBatch.Draw(this.Texture, bounds, this.FrameBounds, temp, rotation, Origin, effect, 0);
         }

@@ -48,7 +48,7 @@ namespace AHardGameWithoutZombies.Classes
         {
             // The arrow is created before the base spawn runs; it keeps itself alive through its
             // own registration.
-            Arrow arrow = new Arrow(spriteSheet2, position, Target, Speed, 16, 16);
+            new Arrow(spriteSheet2, position, Target, Speed, 16, 16);
             base.SpawnGameNode();
         }
 

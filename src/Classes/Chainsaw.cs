@@ -9,11 +9,11 @@ namespace AHardGameWithoutZombies.Classes
         private float rotation;
 
         /// <summary>
-        /// The constructor adds the saw to GameObjects, so the local variable is not needed.
+        /// The constructor adds the saw to GameObjects, so nothing here keeps it.
         /// </summary>
         public static void CreateChainsaw(SpriteSheet spriteSheet, Vector2 position, float width, float height, bool dangerous)
         {
-            Chainsaw c = new Chainsaw(spriteSheet, position, width, height, dangerous);
+            new Chainsaw(spriteSheet, position, width, height, dangerous);
         }
 
         public Chainsaw(SpriteSheet spriteSheet, Vector2 position, float width, float height, bool dangerous)

@@ -22,7 +22,7 @@ namespace AHardGameWithoutZombies.Classes
         {
             // Every platform gets a one second delay and is never dangerous; the dangerous
             // argument is not used.
-            FallSolid s = new FallSolid(spriteSheet, position, width, height, 1.0f);
+            new FallSolid(spriteSheet, position, width, height, 1.0f);
         }
 
         public FallSolid(SpriteSheet spriteSheet, Vector2 position, float width, float height, float time)

@@ -166,17 +166,17 @@ namespace AHardGameWithoutZombies.Classes
             }
             #endregion
             #region GameItems
-            // Objects register themselves in Node.Nodes in their constructors, so the local
-            // variables here are never used further.
+            // Objects register themselves in Node.Nodes in their constructors, so nothing here
+            // keeps them.
             foreach (Blueprint b in blueprints)
             {
                 switch (b.type)
                 {
                     case "Chainsaw":
-                        Chainsaw chainsaw = new Chainsaw(Config.ChainsawSpriteSheet, b.position, b.width, b.height, b.dangerous);
+                        new Chainsaw(Config.ChainsawSpriteSheet, b.position, b.width, b.height, b.dangerous);
                         break;
                     case "ChainsawMove":
-                        ChainsawMove chainsawMove = new ChainsawMove(Config.ChainsawSpriteSheet, b.position, b.position2, b.width, b.height, b.dangerous, b.speed);
+                        new ChainsawMove(Config.ChainsawSpriteSheet, b.position, b.position2, b.width, b.height, b.dangerous, b.speed);
                         break;
                     case "Character":
                         // Only the last Character line in the file sets the level's character;
@@ -187,28 +187,28 @@ namespace AHardGameWithoutZombies.Classes
                         
                         break;
                     case "ArrowEmitter":
-                        ArrowEmitter arrowEmitter = new ArrowEmitter(Config.ButtonSpriteSheet, Config.ChainsawSpriteSheet, b.position, b.position2, b.width, b.height, b.dangerous, b.time, b.speed);
+                        new ArrowEmitter(Config.ButtonSpriteSheet, Config.ChainsawSpriteSheet, b.position, b.position2, b.width, b.height, b.dangerous, b.time, b.speed);
                         break;
                     case "Goal":
-                        Goal goal = new Goal(Config.GoalSpriteSheet, b.position, b.width, b.height);
+                        new Goal(Config.GoalSpriteSheet, b.position, b.width, b.height);
                         break;
                     case "GameMessage":
-                        GameMessage gameMessage = new GameMessage(Config.GameMessageSpriteSheet, b.position, b.width, b.height, b.message, GameHud.FontSmall);
+                        new GameMessage(Config.GameMessageSpriteSheet, b.position, b.width, b.height, b.message, GameHud.FontSmall);
                         break;
                     case "MoveSolid":
-                        MoveSolid moveSolid = new MoveSolid(Config.ButtonSpriteSheet, b.position, b.position2, b.width, b.height, b.dangerous, b.speed);
+                        new MoveSolid(Config.ButtonSpriteSheet, b.position, b.position2, b.width, b.height, b.dangerous, b.speed);
                         break;
                     case "FallSolid":
-                        FallSolid fallSolid = new FallSolid(Config.ButtonSpriteSheet, b.position, b.width, b.height, b.time);
+                        new FallSolid(Config.ButtonSpriteSheet, b.position, b.width, b.height, b.time);
                         break;
                     case "SolidBlock":
-                        SolidBlock solidBlock = new SolidBlock(Config.ButtonSpriteSheet, b.position, b.width, b.height);
+                        new SolidBlock(Config.ButtonSpriteSheet, b.position, b.width, b.height);
                         break;
                     case "Key":
-                        Key key = new Key(Config.KeySpriteSheet, Config.ButtonSpriteSheet, b.position, b.position2, b.width, b.height);
+                        new Key(Config.KeySpriteSheet, Config.ButtonSpriteSheet, b.position, b.position2, b.width, b.height);
                         break;
                     case "Star":
-                        Star star = new Star(Config.StarSpriteSheet, b.position, b.width, b.height);
+                        new Star(Config.StarSpriteSheet, b.position, b.width, b.height);
                         break;
                     case "Trigger":
                         

@@ -111,12 +111,12 @@ namespace AHardGameWithoutZombies.Classes
                 // Each particle is built and then dropped here, so it must register itself
                 // elsewhere to be updated and drawn. Every particle gets the same settings; any
                 // variation comes from the min/max ranges.
-                Particle particle = new Particle(spriteSheet, positionTopLeft, positionBottomRight,
-                                                 directionVertMin, directionVertMax, directionUpMin, directionUpMax,
-                                                 speedMin, speedMax, minLife, maxLife, minScale, maxScale,
-                                                 scaleAmount, rotationSpeed, maxAlpha, fadeInMin, fadeInMax,
-                                                 fadeOutMin, fadeOutMax, deaccelerationMin, deaccelerationMax,
-                                                 colorOne, colorTwo);
+                new Particle(spriteSheet, positionTopLeft, positionBottomRight,
+                             directionVertMin, directionVertMax, directionUpMin, directionUpMax,
+                             speedMin, speedMax, minLife, maxLife, minScale, maxScale,
+                             scaleAmount, rotationSpeed, maxAlpha, fadeInMin, fadeInMax,
+                             fadeOutMin, fadeOutMax, deaccelerationMin, deaccelerationMax,
+                             colorOne, colorTwo);
             }
         }
     }

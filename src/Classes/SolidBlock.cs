@@ -20,7 +20,7 @@ namespace AHardGameWithoutZombies.Classes
         /// </summary>
         public static void CreateSolidBlock(SpriteSheet spriteSheet, Vector2 position, float width, float height, bool dangerous)
         {            
-            SolidBlock Block = new SolidBlock(spriteSheet, position, width, height);
+            new SolidBlock(spriteSheet, position, width, height);
         }
 
         public bool SaveActivated

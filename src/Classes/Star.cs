@@ -15,7 +15,7 @@ namespace AHardGameWithoutZombies.Classes
         
         public static void CreateStar(SpriteSheet spriteSheet, Vector2 position, float width, float height, bool dangerous)
         {
-            Star star = new Star(spriteSheet, position, width, height);
+            new Star(spriteSheet, position, width, height);
         }
 
         public Star(SpriteSheet spriteSheet, Vector2 position, float width, float height)
