@@ -149,7 +149,7 @@ namespace AHardGameWithoutZombies.Classes
                 if (this.deadSound.IsPlaying) this.deadSound = SoundEngine.GetCue(Config.MenuDeadSound);
 
                 this.deadSound.Play();
-                AHardGameWithoutZombies.Classes.Character.numberDeaths++;
+                Character.numberDeaths++;
                 Game1.characterState = CharacterState.dead;
                 LevelManager.StopTimer();
                 this.dead = true;
@@ -259,7 +259,7 @@ namespace AHardGameWithoutZombies.Classes
             // Predicted bounds for the next step. Ceiling pushes any downward fraction a full
             // pixel further: 0.2 gives 1, -0.5 gives 0.
             Rectangle futureBounds = new Rectangle((int)(this.Bounds.X + this.Velocity.X),
-                (int)(this.Bounds.Y + System.Math.Ceiling((double)Velocity.Y)), this.Bounds.Width, this.Bounds.Height);
+                (int)(this.Bounds.Y + System.Math.Ceiling(Velocity.Y)), this.Bounds.Width, this.Bounds.Height);
 
             // Runs backwards because OnCollision may change GameObjects.
             for (int i = GameNode.GameObjects.Count - 1; i >= 0; i--)
@@ -426,7 +426,7 @@ namespace AHardGameWithoutZombies.Classes
                 gravity = Config.CharacterGravity / 1.5f;
 
             Rectangle futureBounds = new Rectangle((int)(this.Bounds.X + this.velocity.X),
-                (int)(this.Bounds.Y + System.Math.Ceiling((double)this.velocity.Y)), this.Bounds.Width, this.Bounds.Height);
+                (int)(this.Bounds.Y + System.Math.Ceiling(this.velocity.Y)), this.Bounds.Width, this.Bounds.Height);
 
             // The clamps keep the 4x4 window from tileX-2 to tileX+1 inside the map. With 20
             // columns, tileX 19 becomes 17, and columns 15 to 18 are scanned.

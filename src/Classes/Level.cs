@@ -58,7 +58,7 @@ namespace AHardGameWithoutZombies.Classes
             {
                 // Unlocking needs both the completed-level count and the total star count to reach
                 // this level's thresholds.
-                return LevelManager.CompletedLevels >= levelsRequired && LevelManager.NumberStars >= (int)starsToUnlock;
+                return LevelManager.CompletedLevels >= levelsRequired && LevelManager.NumberStars >= starsToUnlock;
             }
         }
         public int StarsToUnlock

@@ -82,7 +82,7 @@ namespace AHardGameWithoutZombies.Classes
             {
                 // direction starts at -1, so time first counts up. Each reversal flips which way
                 // time runs.
-                this.time -= (float)direction * (float)gameTime.ElapsedGameTime.TotalSeconds;
+                this.time -= direction * (float)gameTime.ElapsedGameTime.TotalSeconds;
                 // Clamping to 0 or interval keeps the Lerp factor inside [0, 1], so the node never
                 // overshoots an endpoint.
                 if (time <= 0 || time > interval)
