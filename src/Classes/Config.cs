@@ -50,7 +50,7 @@ namespace AHardGameWithoutZombies.Classes
         /// <summary>
         /// Maximum character tilt in radians, a quarter of pi (45 degrees).
         /// </summary>
-        public static float CharacterMaxRotation = 0.7853982f;
+        public static float CharacterMaxRotation = MathHelper.PiOver4;
         public static float CharacterVerticalSpeed = 5f;
         public static float CharacterRotationTime = 0.5f;
         /// <summary>
