@@ -288,10 +288,10 @@ namespace AHardGameWithoutZombies.Classes
         public override void Draw(SpriteBatch spriteBatch)
         {
             // scale enlarges only width and height. The x and y of the rectangle stay the same.
-            Rectangle rectAzoom = new Rectangle((int)(this.Bounds.X * Node.Zoom),
+            Rectangle zoomedBounds = new Rectangle((int)(this.Bounds.X * Node.Zoom),
                             (int)(this.Bounds.Y * Node.Zoom), (int)(this.Bounds.Width * Node.Zoom * this.scale), (int)(this.Bounds.Height * Node.Zoom * this.scale));
 
-            this.sprite.Draw(spriteBatch, rectAzoom,
+            this.sprite.Draw(spriteBatch, zoomedBounds,
                 this.rotation, this.effect, Color.White);
         }
 
