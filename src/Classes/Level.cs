@@ -45,7 +45,7 @@ namespace AHardGameWithoutZombies.Classes
         // Number of stars to unlock this level
         int starsToUnlock;
         int numberGameItems;
-        // Just the index in "LevelIndices"
+        // Just the index in LevelManager.Levels
         int index;
 
         public Tile[,] TileMap
