@@ -23,7 +23,7 @@ namespace AHardGameWithoutZombies.Classes
 
         float life; //sekunder
         Vector2 velocity;
-        float deacceleration;
+        float deceleration;
         float alpha;
         float maxAlpha;
         Vector2 position;
@@ -61,8 +61,8 @@ namespace AHardGameWithoutZombies.Classes
               float fadeInMax,
               float fadeOutMin,
               float fadeOutMax,
-              float deaccelerationMin,
-              float deaccelerationMax,
+              float decelerationMin,
+              float decelerationMax,
               Color colorOne,
               Color colorTwo)
         {
@@ -103,7 +103,7 @@ namespace AHardGameWithoutZombies.Classes
             fadeInInterval = fadeInMin + (float)random.NextDouble() * (fadeInMax - fadeInMin);
             fadeOutInterval = fadeOutMin + (float)random.NextDouble() * (fadeOutMax - fadeOutMin);
 
-            deacceleration = deaccelerationMin + (float)random.NextDouble() * (deaccelerationMax - deaccelerationMin);
+            deceleration = decelerationMin + (float)random.NextDouble() * (decelerationMax - decelerationMin);
 
             color = Color.Lerp(colorOne, colorTwo, (float)random.NextDouble());
 
@@ -130,7 +130,7 @@ namespace AHardGameWithoutZombies.Classes
 
             // Movement, damping, scaling and rotation are per frame, not scaled by elapsed time.
             position += velocity;
-            velocity *= (1f - deacceleration);
+            velocity *= (1f - deceleration);
 
             scale += scaleSpeed;
             rotation += rotationSpeed;

@@ -34,8 +34,8 @@ namespace AHardGameWithoutZombies.Classes
         private float fadeInMax;
         private float fadeOutMin;
         private float fadeOutMax;
-        private float deaccelerationMin;
-        private float deaccelerationMax;
+        private float decelerationMin;
+        private float decelerationMax;
 
         private Color colorOne;
         private Color colorTwo;
@@ -75,7 +75,7 @@ namespace AHardGameWithoutZombies.Classes
                                Vector2 directionUpMax, float speedMin, float speedMax, float minLife, float maxLife,
                                float minScale, float maxScale, float scaleAmount, float rotationSpeed, float maxAlpha, 
                                float fadeInMin, float fadeInMax, float fadeOutMin, float fadeOutMax, 
-                               float deaccelerationMin, float deaccelerationMax,
+                               float decelerationMin, float decelerationMax,
                                Color colorOne, Color colorTwo)
         {
             this.positionTopLeft = positionTopLeft;
@@ -98,8 +98,8 @@ namespace AHardGameWithoutZombies.Classes
             this.fadeInMax = fadeInMax;
             this.fadeOutMax = fadeOutMax;
             this.fadeOutMin = fadeOutMin;
-            this.deaccelerationMin = deaccelerationMin;
-            this.deaccelerationMax = deaccelerationMax;
+            this.decelerationMin = decelerationMin;
+            this.decelerationMax = decelerationMax;
             this.colorOne = colorOne;
             this.colorTwo = colorTwo;
         }
@@ -115,7 +115,7 @@ namespace AHardGameWithoutZombies.Classes
                              directionVertMin, directionVertMax, directionUpMin, directionUpMax,
                              speedMin, speedMax, minLife, maxLife, minScale, maxScale,
                              scaleAmount, rotationSpeed, maxAlpha, fadeInMin, fadeInMax,
-                             fadeOutMin, fadeOutMax, deaccelerationMin, deaccelerationMax,
+                             fadeOutMin, fadeOutMax, decelerationMin, decelerationMax,
                              colorOne, colorTwo);
             }
         }
