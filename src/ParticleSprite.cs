@@ -65,9 +65,9 @@ namespace AHardGameWithoutZombies
         {
             // alpha is on a 0 to 255 scale. 255 keeps the colour and 127.5 scales every channel to
             // half.
-            Color temp = Color.Lerp(Color.Transparent, color, alpha / 255.0f);
+            Color faded = Color.Lerp(Color.Transparent, color, alpha / 255.0f);
             // Unlike the other overloads, this one rotates about Origin, the frame centre.
-            spriteBatch.Draw(this.Texture, bounds, this.FrameBounds, temp, rotation, Origin, effect, 0);
+            spriteBatch.Draw(this.Texture, bounds, this.FrameBounds, faded, rotation, Origin, effect, 0);
         }
 
         public void RandomFrame(Random random)

@@ -65,7 +65,7 @@ namespace AHardGameWithoutZombies.Classes
 
         // Partikel Emitter
         private ParticleEmitter emitterSprint;
-        private ParticleEmitter emitterBlod;
+        private ParticleEmitter emitterBlood;
         private ParticleEmitter jumpLand;
 
         public static int NumberDeaths
@@ -102,7 +102,7 @@ namespace AHardGameWithoutZombies.Classes
 
             // Starts at the spawn position; Kill moves it to where the character died before
             // emitting.
-            this.emitterBlod = new ParticleEmitter(Config.ParticleSmoke, this.position, this.position, new Vector2(0, -1), new Vector2(0, 1), new Vector2(-1, 0), new Vector2(1, 0),
+            this.emitterBlood = new ParticleEmitter(Config.ParticleSmoke, this.position, this.position, new Vector2(0, -1), new Vector2(0, 1), new Vector2(-1, 0), new Vector2(1, 0),
                             0, 2, 1, 2, 0.05f, 0.1f, 0.05f, 0.03f, 255, 0.3f, 0.5f, 0.2f, 0.3f, 0.09f, 0.1f, Color.Red, Color.DarkRed);
 
             // LOAD
@@ -156,8 +156,8 @@ namespace AHardGameWithoutZombies.Classes
                 // The negative speed makes the body hop up first; the dead branch of Update adds
                 // gravity to it each frame.
                 this.verticalSpeed = -Config.CharacterVerticalSpeed;
-                this.emitterBlod.Position = this.position;
-                this.emitterBlod.Create(100);
+                this.emitterBlood.Position = this.position;
+                this.emitterBlood.Create(100);
             }
         }
         public void Born()
@@ -472,12 +472,12 @@ namespace AHardGameWithoutZombies.Classes
                             {
                                 // Falling speed before the stop. Dust only comes on landings at
                                 // CharacterJumpParticle or faster.
-                                float tmp = this.velocity.Y;
+                                float landingSpeed = this.velocity.Y;
                                 this.velocity.Y = 0;
                                 // Puts the character's bottom edge on the tile's top edge.
                                 this.position.Y = t.Position.Y - t.Height / 2 - this.Height / 2;
 
-                                if (tmp >= Config.CharacterJumpParticle)
+                                if (landingSpeed >= Config.CharacterJumpParticle)
                                 {
                                     // Particles
                                     jumpLand.Position = position + new Vector2(0, Height / 2);
